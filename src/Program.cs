@@ -46,6 +46,7 @@ namespace UninstallAddIn
                     while ((readLine = sr.ReadLine()) != null)
                     {
                         System.Environment.SetEnvironmentVariable(readLine, string.Empty);
+                        System.Environment.SetEnvironmentVariable(readLine, string.Empty, EnvironmentVariableTarget.User);
                     }
                     sr.Close();
                 }
