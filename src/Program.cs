@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using System.Diagnostics;
-using W_Form = System.Windows.Forms;
 
 namespace UninstallAddIn
 {
